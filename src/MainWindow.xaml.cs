@@ -1,0 +1,722 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.InteropServices;
+using System.Threading;
+using System.Windows;
+using System.Windows.Controls;
+using can3DInstall.Properties;
+using Microsoft.Win32;
+
+namespace can3DInstall;
+
+/// <summary>
+/// Interaction logic for MainWindow.xaml
+/// </summary>
+public partial class MainWindow : Window
+{
+	/// <summary>
+	/// Resolved next to the running assembly, while the driver checks in GetUninstallStrings use
+	/// the current directory instead.
+	/// </summary>
+	public DirectoryInfo HausumringePfad
+	{
+		get
+		{
+			return new DirectoryInfo(Path.Combine(GetExecutingDirectory(), "Setup Files\\Hausumringe"));
+		}
+	}
+	private List<string> uninstallStrings;
+
+	private bool vorraussetzungenInstalliert;
+
+	private Version _vorraussetzungenVersion;
+
+	private bool gpsInstalliert;
+
+	private bool gpsVorhanden;
+
+	private bool displayLinkTreiberVorhanden;
+
+	private bool hausumringeVorhanden;
+
+	private Version _can3DInstalledVersion;
+
+	private Version _can3DStickVersion;
+
+	private HUVersion _usbVersionHausumringe;
+
+	private BackgroundWorker _bwDeinstallieren;
+
+	private BackgroundWorker _bwVoraussetzungen;
+
+	private BackgroundWorker _bwcan3D;
+
+	private const int FO_COPY = 2;
+	private const int FOF_ALLOWUNDO = 64;
+	private const int FOF_NOCONFIRMATION = 16;
+
+	[DllImport("shell32.dll", CharSet = CharSet.Auto)]
+	private static extern int SHFileOperation(ref ShFileOP fileOp);
+
+	public MainWindow()
+	{
+		InitializeComponent();
+		tbVersionStick.Text = "";
+		tbVersionÄltereVersion.Text = "";
+		tbVersionHausumringe.Text = "";
+		// Must run before GetUninstallStrings, which compares an installed "can3D 201…" entry
+		// against the stick version to decide whether to queue it.
+		Getcan3D2102UpdateVersion();
+		GetUninstallStrings();
+		UpdateViewCheckAccess();
+		pbDeinstallieren.Visibility = Visibility.Hidden;
+	}
+
+	private void UpdateViewCheckAccess()
+	{
+		if (Application.Current.Dispatcher.CheckAccess())
+		{
+			UpdateView();
+		}
+		else
+		{
+			Application.Current.Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Normal, new ThreadStart(delegate
+			{
+				UpdateView();
+			}));
+		}
+	}
+
+	private void UpdateView()
+	{
+		// While any uninstall entry is queued, prerequisites and the main install stay disabled,
+		// so the order is uninstall, then prerequisites, then install.
+		if (uninstallStrings != null && uninstallStrings.Count > 0)
+		{
+			// A null installed version compares as less than any version, so a queued entry
+			// without a readable version keeps uninstall enabled.
+			if (_can3DStickVersion != null && _can3DInstalledVersion >= _can3DStickVersion)
+			{
+				btnDeinstallieren.IsEnabled = false;
+				btnInstallierenVorraussetzung.IsEnabled = false;
+				btnInstallierenCan3D.IsEnabled = false;
+			}
+			else
+			{
+				btnDeinstallieren.IsEnabled = true;
+				btnInstallierenVorraussetzung.IsEnabled = false;
+				btnInstallierenCan3D.IsEnabled = false;
+			}
+		}
+		else
+		{
+			btnDeinstallieren.IsEnabled = false;
+			// Prerequisites count as outdated below 2.0; a registered entry without a
+			// DisplayVersion counts as current.
+			if (!vorraussetzungenInstalliert || (_vorraussetzungenVersion != null && _vorraussetzungenVersion < new Version("2.00.0000")))
+			{
+				btnInstallierenVorraussetzung.IsEnabled = true;
+				btnInstallierenCan3D.IsEnabled = false;
+			}
+			else
+			{
+				btnInstallierenVorraussetzung.IsEnabled = false;
+				// A null stick version compares as less than any version, so with can3D installed
+				// and no update file found the button stays disabled.
+				if (_can3DInstalledVersion == null || _can3DStickVersion > _can3DInstalledVersion)
+				{
+					btnInstallierenCan3D.IsEnabled = true;
+				}
+				else
+				{
+					btnInstallierenCan3D.IsEnabled = false;
+				}
+			}
+		}
+		if (hausumringeVorhanden)
+		{
+			gridHausumringeInstallieren.Visibility = Visibility.Visible;
+			// This call also fills _usbVersionHausumringe and creates C:\Hausumringe if it is
+			// missing, so the date label below depends on it running first.
+			if (CheckAktuelleHausumringeInstalliert())
+			{
+				gridHausumringeInstallieren.IsEnabled = false;
+			}
+			else
+			{
+				gridHausumringeInstallieren.IsEnabled = true;
+			}
+		}
+		else
+		{
+			gridHausumringeInstallieren.Visibility = Visibility.Hidden;
+		}
+		if (!gpsInstalliert && gpsVorhanden)
+		{
+			btnInstallGPS.Visibility = Visibility.Visible;
+		}
+		else
+		{
+			btnInstallGPS.Visibility = Visibility.Hidden;
+		}
+		if (displayLinkTreiberVorhanden)
+		{
+			btnInstallDisplayLink.Visibility = Visibility.Visible;
+		}
+		else
+		{
+			btnInstallDisplayLink.Visibility = Visibility.Hidden;
+		}
+		if (_can3DStickVersion != null)
+		{
+			tbVersionStick.Text = _can3DStickVersion.ToString();
+		}
+		else
+		{
+			tbVersionStick.Text = "";
+		}
+		if (btnDeinstallieren.IsEnabled && _can3DInstalledVersion != null)
+		{
+			tbVersionÄltereVersion.Text = _can3DInstalledVersion.ToString();
+		}
+		else
+		{
+			tbVersionÄltereVersion.Text = "";
+		}
+		if (_usbVersionHausumringe != null)
+		{
+			tbVersionHausumringe.Text = _usbVersionHausumringe.Date.ToString("yyyy.MM.dd");
+		}
+		else
+		{
+			tbVersionHausumringe.Text = "";
+		}
+	}
+
+	private void GetUninstallStrings()
+	{
+		try
+		{
+			// Reset on every call, because each install action rescans the registry after it
+			// finishes.
+			uninstallStrings = new List<string>();
+			string text = "SOFTWARE\\Wow6432Node\\Microsoft\\Windows\\CurrentVersion\\Uninstall";
+			string name = "SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\Uninstall";
+			RegistryKey registryKey = Registry.LocalMachine.CreateSubKey(text);
+			string[] array = registryKey.GetSubKeyNames();
+			// An empty Wow6432Node key is taken to mean there is no 32-bit view, and the native
+			// key is read instead.
+			if (array.Count() == 0)
+			{
+				registryKey = Registry.LocalMachine.CreateSubKey(name);
+				array = registryKey.GetSubKeyNames();
+			}
+			// Each child key is opened under the native path, even when the names were listed from
+			// Wow6432Node.
+			for (int i = 0; i < registryKey.SubKeyCount; i++)
+			{
+				string name2 = name + "\\" + array[i];
+				RegistryKey registryKey2 = Registry.LocalMachine.CreateSubKey(name2);
+				try
+				{
+					if (registryKey2.ValueCount <= 0)
+					{
+						continue;
+					}
+					string text2 = (string)registryKey2.GetValue("DisplayName");
+					if (text2 == null)
+					{
+						registryKey2.Close();
+						continue;
+					}
+					if (text2 == "can3D")
+					{
+						try
+						{
+							string version = (string)registryKey2.GetValue("DisplayVersion");
+							// A missing or malformed DisplayVersion throws here, and the entry is
+							// then skipped without being queued for removal.
+							_can3DInstalledVersion = new Version(version);
+							string value2 = (string)registryKey2.GetValue("UninstallString");
+							uninstallStrings.Add(value2);
+							continue;
+						}
+						catch
+						{
+							continue;
+						}
+					}
+					if (text2 == "can2D")
+					{
+						try
+						{
+							string version2 = (string)registryKey2.GetValue("DisplayVersion");
+							_can3DInstalledVersion = new Version(version2);
+							string value4 = (string)registryKey2.GetValue("UninstallString");
+							uninstallStrings.Add(value4);
+							continue;
+						}
+						catch
+						{
+							continue;
+						}
+					}
+					if (text2 == "can3D Profi3")
+					{
+						try
+						{
+							string version3 = (string)registryKey2.GetValue("DisplayVersion");
+							_can3DInstalledVersion = new Version(version3);
+							string value6 = (string)registryKey2.GetValue("UninstallString");
+							uninstallStrings.Add(value6);
+							continue;
+						}
+						catch
+						{
+							continue;
+						}
+					}
+					if (text2 == "can3D Rack")
+					{
+						try
+						{
+							string version4 = (string)registryKey2.GetValue("DisplayVersion");
+							_can3DInstalledVersion = new Version(version4);
+							string value8 = (string)registryKey2.GetValue("UninstallString");
+							uninstallStrings.Add(value8);
+							continue;
+						}
+						catch
+						{
+							continue;
+						}
+					}
+					if (text2 == "can3D Voraussetzungen")
+					{
+						vorraussetzungenInstalliert = true;
+						string text3 = (string)registryKey2.GetValue("DisplayVersion");
+						if (!string.IsNullOrEmpty(text3))
+						{
+							_vorraussetzungenVersion = new Version(text3);
+						}
+					}
+					else
+					{
+						if (text2.StartsWith("can3D 201"))
+						{
+							try
+							{
+								string version5 = (string)registryKey2.GetValue("DisplayVersion");
+								_can3DInstalledVersion = new Version(version5);
+								bool flag = true;
+								// A "can3D 201…" entry at or above the stick version is not
+								// queued, so an up-to-date install is left alone.
+								if (_can3DStickVersion != null && _can3DInstalledVersion != null && _can3DStickVersion <= _can3DInstalledVersion)
+								{
+									flag = false;
+								}
+								if (flag)
+								{
+									string value10 = (string)registryKey2.GetValue("UninstallString");
+									uninstallStrings.Add(value10);
+								}
+								continue;
+							}
+							catch
+							{
+								continue;
+							}
+						}
+						if (text2 == "PL-2303 USB-to-Serial")
+						{
+							gpsInstalliert = true;
+						}
+					}
+				}
+				finally
+				{
+					registryKey2.Close();
+				}
+			}
+		}
+		catch (Exception)
+		{
+		}
+		finally
+		{
+			// Runs even when the registry scan throws, so the optional buttons still reflect what
+			// the stick holds.
+			if (HausumringePfad.Exists)
+			{
+				hausumringeVorhanden = true;
+			}
+			if (File.Exists(Path.Combine(Environment.CurrentDirectory, "Setup Files\\PL2303_Prolific_DriverInstaller_v1417.exe")))
+			{
+				gpsVorhanden = true;
+			}
+			if (File.Exists(Path.Combine(Environment.CurrentDirectory, "Setup Files\\DisplayLink_7.0M0.exe")))
+			{
+				displayLinkTreiberVorhanden = true;
+			}
+		}
+	}
+
+	private void Uninstall(string uninstallString)
+	{
+		Process process = new Process();
+		// Assumes an "msiexec.exe /I{…}" form: the text before the first slash is the program, and
+		// an install switch is turned into a remove switch.
+		string[] array = uninstallString.Split('/');
+		process.StartInfo.FileName = array[0];
+		process.StartInfo.Arguments = ("/" + array[1]).Replace("/I", "/X");
+		process.StartInfo.UseShellExecute = false;
+		process.Start();
+		process.WaitForExit();
+	}
+
+	private void HideProgressbar(ProgressBar pb)
+	{
+		if (pb.Dispatcher.CheckAccess())
+		{
+			pb.Visibility = Visibility.Hidden;
+			pb.IsIndeterminate = false;
+		}
+		else
+		{
+			pb.Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Normal, new ThreadStart(delegate
+			{
+				pb.Visibility = Visibility.Hidden;
+				pb.IsIndeterminate = false;
+			}));
+		}
+	}
+
+	private void ShowProgressbar(ProgressBar pb)
+	{
+		if (pb.Dispatcher.CheckAccess())
+		{
+			pb.Visibility = Visibility.Visible;
+			pb.IsIndeterminate = true;
+		}
+		else
+		{
+			pb.Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Normal, new ThreadStart(delegate
+			{
+				pb.Visibility = Visibility.Visible;
+				pb.IsIndeterminate = true;
+			}));
+		}
+	}
+
+	private void SetHitTestVisible(Button button, bool isHitTestVisible)
+	{
+		if (button.Dispatcher.CheckAccess())
+		{
+			button.IsHitTestVisible = isHitTestVisible;
+		}
+		else
+		{
+			button.Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Normal, new ThreadStart(delegate
+			{
+				button.IsHitTestVisible = isHitTestVisible;
+			}));
+		}
+	}
+
+	private void btnDeinstallieren_Click(object sender, RoutedEventArgs e)
+	{
+		SetHitTestVisible(btnDeinstallieren, isHitTestVisible: false);
+		ShowProgressbar(pbDeinstallieren);
+		_bwDeinstallieren = new BackgroundWorker();
+		_bwDeinstallieren.DoWork += bwDeinstallieren_DoWork;
+		_bwDeinstallieren.RunWorkerCompleted += bwDeinstallieren_RunWorkerCompleted;
+		_bwDeinstallieren.RunWorkerAsync();
+	}
+
+	private void bwDeinstallieren_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
+	{
+		SetHitTestVisible(btnDeinstallieren, isHitTestVisible: true);
+		HideProgressbar(pbDeinstallieren);
+		UpdateViewCheckAccess();
+		_bwDeinstallieren.Dispose();
+		_bwDeinstallieren = null;
+	}
+
+	private void bwDeinstallieren_DoWork(object sender, DoWorkEventArgs e)
+	{
+		if (uninstallStrings != null && uninstallStrings.Count > 0)
+		{
+			foreach (string uninstallString in uninstallStrings)
+			{
+				Uninstall(uninstallString);
+			}
+		}
+		// Cleared after the loop whether or not each uninstaller succeeded, so the view switches
+		// to the install steps.
+		uninstallStrings.Clear();
+	}
+
+	private string GetExecutingDirectory()
+	{
+		return Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetModules()[0].FullyQualifiedName);
+	}
+
+	private void Getcan3D2102UpdateVersion()
+	{
+		try
+		{
+			FileInfo fileInfo = new FileInfo(Assembly.GetExecutingAssembly().Location);
+			FileVersionInfo versionInfo = FileVersionInfo.GetVersionInfo(Path.Combine(fileInfo.Directory.FullName, "Setup Files\\can3DUpdate.exe"));
+			_can3DStickVersion = new Version(versionInfo.ProductVersion);
+		}
+		catch
+		{
+		}
+	}
+
+	private void btnInstallierenVorraussetzung_Click(object sender, RoutedEventArgs e)
+	{
+		startcan3dVoraussetzungenInstall();
+	}
+
+	private void startcan3dVoraussetzungenInstall()
+	{
+		SetHitTestVisible(btnInstallierenVorraussetzung, isHitTestVisible: false);
+		string text = Path.Combine(GetExecutingDirectory(), "Setup Files\\can3DVoraussetzungen.exe");
+		Process process = new Process
+		{
+			StartInfo = new ProcessStartInfo
+			{
+				FileName = "cmd"
+			}
+		};
+		// Runs the prerequisites installer through cmd with "start /wait" so this call blocks
+		// until the setup exits; each ping adds a short pause of about one second.
+		string text2 = "/Q /C \"start /b /wait \"\" \"{0}\" /S /v/qb && ping -n 2 127.0.0.1 && exit\" && ping -n 2 127.0.0.1 && exit";
+		text2 = string.Format(text2, text);
+		process.StartInfo.Arguments = text2;
+		process.StartInfo.WindowStyle = ProcessWindowStyle.Hidden;
+		process.Start();
+		// Blocks the UI thread until setup finishes; the hit-test toggles around it take effect
+		// only once the dispatcher runs again.
+		process.WaitForExit();
+		SetHitTestVisible(btnInstallierenVorraussetzung, isHitTestVisible: true);
+		GetUninstallStrings();
+		UpdateViewCheckAccess();
+	}
+
+	private void btnInstallierenCan3D_Click(object sender, RoutedEventArgs e)
+	{
+		SetHitTestVisible(btnInstallierenCan3D, isHitTestVisible: false);
+		Process process = new Process();
+		string executingDirectory = GetExecutingDirectory();
+		process.StartInfo.FileName = Path.Combine(executingDirectory, "Setup Files\\can3DUpdate.exe");
+		process.StartInfo.Arguments = "/Q /C /S /v/qb";
+		process.StartInfo.UseShellExecute = false;
+		process.StartInfo.WindowStyle = ProcessWindowStyle.Hidden;
+		process.Start();
+		process.WaitForExit();
+		string text = process.ExitCode.ToString();
+		SetHitTestVisible(btnInstallierenCan3D, isHitTestVisible: true);
+		// Only exit code 0 counts as success; any other code is shown as an error.
+		if (text == "0")
+		{
+			MessageBox.Show("can3D Installation erfolgreich!");
+		}
+		else
+		{
+			MessageBox.Show("Fehler beim Installieren von can3D!");
+		}
+		GetUninstallStrings();
+		UpdateViewCheckAccess();
+	}
+
+	private void btnHausumringeInstallieren_Click(object sender, RoutedEventArgs e)
+	{
+		bool flag = false;
+		// Fixed target directory; CopyFileOrFolder copies the whole source folder into the drive
+		// root, so it ends up as C:\Hausumringe.
+		DirectoryInfo directoryInfo = new DirectoryInfo("C:\\Hausumringe");
+		if (!directoryInfo.Exists)
+		{
+			directoryInfo.Create();
+			flag = true;
+		}
+		try
+		{
+			FileInfo[] files = HausumringePfad.GetFiles();
+			FileInfo[] files2 = directoryInfo.GetFiles();
+			bool flag2 = false;
+			FileInfo[] array = files;
+			foreach (FileInfo fileInfo in array)
+			{
+				if (flag2)
+				{
+					break;
+				}
+				FileInfo[] array2 = files2;
+				foreach (FileInfo fileInfo2 in array2)
+				{
+					// Copying is needed when a file of the same name has a different size; an
+					// equal size moves on to the next source file.
+					if (fileInfo.Name == fileInfo2.Name)
+					{
+						if (fileInfo.Length == fileInfo2.Length)
+						{
+							break;
+						}
+						flag = true;
+						flag2 = true;
+						break;
+					}
+				}
+				// A target with at most one file is treated as incomplete and always refilled.
+				if (files2.Count() <= 1)
+				{
+					flag = true;
+					break;
+				}
+			}
+			if (flag)
+			{
+				FileInfo[] files3 = directoryInfo.GetFiles();
+				foreach (FileInfo fileInfo3 in files3)
+				{
+					// Deletes only the top-level files in the target before the copy, then
+					// overwrites without asking.
+					fileInfo3.Delete();
+				}
+				CopyFileOrFolder(HausumringePfad.FullName, directoryInfo.Root.FullName, false);
+			}
+			else
+			{
+				MessageBox.Show("Hausumringe sind bereits auf dem aktuellen Stand!", "Hausumringe", MessageBoxButton.OK, MessageBoxImage.Asterisk);
+			}
+		}
+		catch (Exception ex)
+		{
+			MessageBox.Show(ex.Message);
+		}
+		GetUninstallStrings();
+		UpdateViewCheckAccess();
+	}
+
+	private bool CheckAktuelleHausumringeInstalliert()
+	{
+		bool result = false;
+		DirectoryInfo directoryInfo = new DirectoryInfo("C:\\Hausumringe");
+		if (!directoryInfo.Exists)
+		{
+			directoryInfo.Create();
+			result = true;
+		}
+		try
+		{
+			HausUmringeVersionIdentifier hausUmringeVersionIdentifier = new HausUmringeVersionIdentifier();
+			HUVersion hUVersion = hausUmringeVersionIdentifier.IdentifyVersionFromDir(directoryInfo.FullName);
+			_usbVersionHausumringe = hausUmringeVersionIdentifier.IdentifyVersionFromDir(HausumringePfad.FullName);
+			if ((hUVersion != null && _usbVersionHausumringe != null && _usbVersionHausumringe.Date > hUVersion.Date) || (hUVersion == null && _usbVersionHausumringe != null))
+			{
+				result = true;
+			}
+			tbHausumringe.Text = "Hausumringe";
+		}
+		catch (Exception)
+		{
+		}
+		// Returns true when the local data is current, meaning the USB set is missing, unknown, or
+		// not newer; a newly created empty directory returns false.
+		return !result;
+	}
+
+	public static bool CopyFileOrFolder(string source, string dest, bool confirmOverwrites)
+	{
+		ShFileOP fileOp = new ShFileOP
+		{
+			wFunc = 2
+		};
+		// SHFileOperation takes lists of paths that end with a double null; one terminator alone
+		// would let it read past the path.
+		fileOp.pFrom = source + "\0\0";
+		fileOp.pTo = dest + "\0\0";
+		fileOp.lpszProgessTitle = "Kopieren";
+		if (confirmOverwrites)
+		{
+			fileOp.fFlags = 64;
+		}
+		else
+		{
+			// 80 is FOF_ALLOWUNDO (64) plus FOF_NOCONFIRMATION (16), so existing files are
+			// replaced without prompts.
+			fileOp.fFlags = 80;
+		}
+		return SHFileOperation(ref fileOp) == 0;
+	}
+
+	private void btnGPSTreiberInstallieren_Click(object sender, RoutedEventArgs e)
+	{
+		Process process = new Process
+		{
+			StartInfo = 
+			{
+				FileName = Path.Combine(GetExecutingDirectory(), "Setup Files\\PL2303_Prolific_DriverInstaller_v1417.exe"),
+				UseShellExecute = false
+			}
+		};
+		process.Start();
+		process.WaitForExit();
+		GetUninstallStrings();
+		UpdateViewCheckAccess();
+	}
+
+	private void btnDisplayLinkInstallieren_Click(object sender, RoutedEventArgs e)
+	{
+		Process process = new Process
+		{
+			StartInfo = 
+			{
+				FileName = Path.Combine(GetExecutingDirectory(), "Setup Files\\DisplayLink_7.0M0.exe"),
+				UseShellExecute = false
+			}
+		};
+		process.Start();
+		process.WaitForExit();
+		GetUninstallStrings();
+		UpdateViewCheckAccess();
+	}
+
+	private void Window_Loaded(object sender, RoutedEventArgs e)
+	{
+		Activate();
+	}
+
+	/// <summary>
+	/// Field order and layout follow the native SHFILEOPSTRUCT, and the unused fields are kept so
+	/// the later offsets stay correct.
+	/// </summary>
+	[StructLayout(LayoutKind.Sequential, CharSet = CharSet.Auto)]
+	private struct ShFileOP
+	{
+		private readonly IntPtr hwnd;
+
+		public int wFunc;
+
+		public string pFrom;
+
+		public string pTo;
+
+		public short fFlags;
+
+		[MarshalAs(UnmanagedType.Bool)]
+		private readonly bool fAnyOperationsAborted;
+
+		private readonly IntPtr hNameMappings;
+
+		public string lpszProgessTitle;
+	}
+}
