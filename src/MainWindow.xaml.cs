@@ -20,8 +20,7 @@ namespace can3DInstall;
 public partial class MainWindow : Window
 {
 	/// <summary>
-	/// Resolved next to the running assembly, while the driver checks in GetUninstallStrings use
-	/// the current directory instead.
+	/// Resolved next to the running assembly, like the driver checks in GetUninstallStrings.
 	/// </summary>
 	public DirectoryInfo HausumringePfad
 	{
@@ -355,11 +354,11 @@ public partial class MainWindow : Window
 			{
 				hausumringeVorhanden = true;
 			}
-			if (File.Exists(Path.Combine(Environment.CurrentDirectory, "Setup Files\\PL2303_Prolific_DriverInstaller_v1417.exe")))
+			if (File.Exists(Path.Combine(GetExecutingDirectory(), "Setup Files\\PL2303_Prolific_DriverInstaller_v1417.exe")))
 			{
 				gpsVorhanden = true;
 			}
-			if (File.Exists(Path.Combine(Environment.CurrentDirectory, "Setup Files\\DisplayLink_7.0M0.exe")))
+			if (File.Exists(Path.Combine(GetExecutingDirectory(), "Setup Files\\DisplayLink_7.0M0.exe")))
 			{
 				displayLinkTreiberVorhanden = true;
 			}
