@@ -212,14 +212,14 @@ public partial class MainWindow : Window
 			// key is read instead.
 			if (array.Count() == 0)
 			{
+				text = name;
 				registryKey = Registry.LocalMachine.CreateSubKey(name);
 				array = registryKey.GetSubKeyNames();
 			}
-			// Each child key is opened under the native path, even when the names were listed from
-			// Wow6432Node.
+			// Each child key is opened under the key its name was listed from.
 			for (int i = 0; i < registryKey.SubKeyCount; i++)
 			{
-				string name2 = name + "\\" + array[i];
+				string name2 = text + "\\" + array[i];
 				RegistryKey registryKey2 = Registry.LocalMachine.CreateSubKey(name2);
 				try
 				{
