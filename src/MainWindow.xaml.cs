@@ -574,8 +574,9 @@ public partial class MainWindow : Window
 						break;
 					}
 				}
-				// A target with at most one file is treated as incomplete and always refilled.
-				if (files2.Count() <= 1)
+				// A target with at most one file, or without a file of this name, is treated as
+				// incomplete and always refilled.
+				if (files2.Count() <= 1 || !files2.Any((FileInfo f) => f.Name == fileInfo.Name))
 				{
 					flag = true;
 					break;
