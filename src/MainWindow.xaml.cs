@@ -220,7 +220,7 @@ public partial class MainWindow : Window
 			for (int i = 0; i < registryKey.SubKeyCount; i++)
 			{
 				string name2 = text + "\\" + array[i];
-				RegistryKey registryKey2 = Registry.LocalMachine.CreateSubKey(name2);
+				RegistryKey registryKey2 = Registry.LocalMachine.OpenSubKey(name2);
 				try
 				{
 					if (registryKey2.ValueCount <= 0)
@@ -336,6 +336,9 @@ public partial class MainWindow : Window
 							gpsInstalliert = true;
 						}
 					}
+				}
+				catch (Exception)
+				{
 				}
 				finally
 				{
