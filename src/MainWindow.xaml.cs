@@ -444,6 +444,10 @@ public partial class MainWindow : Window
 	{
 		SetHitTestVisible(btnDeinstallieren, isHitTestVisible: true);
 		HideProgressbar(pbDeinstallieren);
+		if (e.Error != null)
+		{
+			MessageBox.Show(e.Error.Message);
+		}
 		UpdateViewCheckAccess();
 		_bwDeinstallieren.Dispose();
 		_bwDeinstallieren = null;
