@@ -213,6 +213,7 @@ public partial class MainWindow : Window
 			if (array.Count() == 0)
 			{
 				text = name;
+				registryKey.Close();
 				registryKey = Registry.LocalMachine.CreateSubKey(name);
 				array = registryKey.GetSubKeyNames();
 			}
@@ -345,6 +346,7 @@ public partial class MainWindow : Window
 					registryKey2.Close();
 				}
 			}
+			registryKey.Close();
 		}
 		catch (Exception)
 		{
