@@ -372,7 +372,7 @@ public partial class MainWindow : Window
 
 	private void Uninstall(string uninstallString)
 	{
-		Process process = new Process();
+		using Process process = new Process();
 		// Assumes an "msiexec.exe /I{…}" form: the text before the first slash is the program, and
 		// an install switch is turned into a remove switch.
 		string[] array = uninstallString.Split('/');
@@ -496,7 +496,7 @@ public partial class MainWindow : Window
 	{
 		SetHitTestVisible(btnInstallierenVorraussetzung, isHitTestVisible: false);
 		string text = Path.Combine(GetExecutingDirectory(), "Setup Files\\can3DVoraussetzungen.exe");
-		Process process = new Process
+		using Process process = new Process
 		{
 			StartInfo = new ProcessStartInfo
 			{
@@ -521,7 +521,7 @@ public partial class MainWindow : Window
 	private void btnInstallierenCan3D_Click(object sender, RoutedEventArgs e)
 	{
 		SetHitTestVisible(btnInstallierenCan3D, isHitTestVisible: false);
-		Process process = new Process();
+		using Process process = new Process();
 		string executingDirectory = GetExecutingDirectory();
 		process.StartInfo.FileName = Path.Combine(executingDirectory, "Setup Files\\can3DUpdate.exe");
 		process.StartInfo.Arguments = "/Q /C /S /v/qb";
@@ -669,7 +669,7 @@ public partial class MainWindow : Window
 
 	private void btnGPSTreiberInstallieren_Click(object sender, RoutedEventArgs e)
 	{
-		Process process = new Process
+		using Process process = new Process
 		{
 			StartInfo = 
 			{
@@ -685,7 +685,7 @@ public partial class MainWindow : Window
 
 	private void btnDisplayLinkInstallieren_Click(object sender, RoutedEventArgs e)
 	{
-		Process process = new Process
+		using Process process = new Process
 		{
 			StartInfo = 
 			{
