@@ -42,8 +42,8 @@ public class HausUmringeVersionIdentifier
         DirectoryInfo directoryInfo = new DirectoryInfo(dir);
         if (directoryInfo.Exists)
         {
-            FileInfo fiIndex = new FileInfo(Path.Combine(directoryInfo.FullName, "HU.index"));
-            FileInfo fiData = new FileInfo(Path.Combine(directoryInfo.FullName, "HU.data"));
+            FileInfo fiIndex = new FileInfo(Path.Combine(directoryInfo.FullName, HU_INDEX_FILENAME));
+            FileInfo fiData = new FileInfo(Path.Combine(directoryInfo.FullName, HU_DATA_FILENAME));
             if (fiIndex.Exists && fiData.Exists)
             {
                 hUVersion = _huVersions.FirstOrDefault((HUVersion f) => f.HUDataLength == fiData.Length && f.HUIndexLength == fiIndex.Length);

@@ -647,22 +647,21 @@ public partial class MainWindow : Window
 	{
 		ShFileOP fileOp = new ShFileOP
 		{
-			wFunc = 2
+			wFunc = FO_COPY
 		};
 		// SHFileOperation takes lists of paths that end with a double null; one terminator alone
 		// would let it read past the path.
 		fileOp.pFrom = source + "\0\0";
 		fileOp.pTo = dest + "\0\0";
-		fileOp.lpszProgessTitle = "Kopieren";
+		fileOp.lpszProgressTitle = "Kopieren";
 		if (confirmOverwrites)
 		{
-			fileOp.fFlags = 64;
+			fileOp.fFlags = FOF_ALLOWUNDO;
 		}
 		else
 		{
-			// 80 is FOF_ALLOWUNDO (64) plus FOF_NOCONFIRMATION (16), so existing files are
-			// replaced without prompts.
-			fileOp.fFlags = 80;
+			// FOF_NOCONFIRMATION replaces existing files without prompts.
+			fileOp.fFlags = FOF_ALLOWUNDO | FOF_NOCONFIRMATION;
 		}
 		return SHFileOperation(ref fileOp) == 0;
 	}
@@ -726,6 +725,6 @@ public partial class MainWindow : Window
 
 		private readonly IntPtr hNameMappings;
 
-		public string lpszProgessTitle;
+		public string lpszProgressTitle;
 	}
 }
