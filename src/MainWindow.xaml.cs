@@ -204,46 +204,44 @@ public partial class MainWindow : Window
 			// Reset on every call, because each install action rescans the registry after it
 			// finishes.
 			uninstallStrings = new List<string>();
-			string text = "SOFTWARE\\Wow6432Node\\Microsoft\\Windows\\CurrentVersion\\Uninstall";
-			string name = "SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\Uninstall";
-			RegistryKey registryKey = Registry.LocalMachine.CreateSubKey(text);
-			string[] array = registryKey.GetSubKeyNames();
+			string keyPath = "SOFTWARE\\Wow6432Node\\Microsoft\\Windows\\CurrentVersion\\Uninstall";
+			string nativeKeyPath = "SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\Uninstall";
+			RegistryKey uninstallKey = Registry.LocalMachine.CreateSubKey(keyPath);
+			string[] entryNames = uninstallKey.GetSubKeyNames();
 			// An empty Wow6432Node key is taken to mean there is no 32-bit view, and the native
 			// key is read instead.
-			if (array.Count() == 0)
+			if (entryNames.Count() == 0)
 			{
-				text = name;
-				registryKey.Close();
-				registryKey = Registry.LocalMachine.CreateSubKey(name);
-				array = registryKey.GetSubKeyNames();
+				keyPath = nativeKeyPath;
+				uninstallKey.Close();
+				uninstallKey = Registry.LocalMachine.CreateSubKey(nativeKeyPath);
+				entryNames = uninstallKey.GetSubKeyNames();
 			}
 			// Each child key is opened under the key its name was listed from.
-			for (int i = 0; i < registryKey.SubKeyCount; i++)
+			for (int i = 0; i < uninstallKey.SubKeyCount; i++)
 			{
-				string name2 = text + "\\" + array[i];
-				RegistryKey registryKey2 = Registry.LocalMachine.OpenSubKey(name2);
+				string entryPath = keyPath + "\\" + entryNames[i];
+				RegistryKey uninstallEntry = Registry.LocalMachine.OpenSubKey(entryPath);
 				try
 				{
-					if (registryKey2.ValueCount <= 0)
+					if (uninstallEntry.ValueCount <= 0)
 					{
 						continue;
 					}
-					string text2 = (string)registryKey2.GetValue("DisplayName");
-					if (text2 == null)
+					string displayName = (string)uninstallEntry.GetValue("DisplayName");
+					if (displayName == null)
 					{
-						registryKey2.Close();
+						uninstallEntry.Close();
 						continue;
 					}
-					if (text2 == "can3D")
+					if (displayName == "can3D")
 					{
 						try
 						{
-							string version = (string)registryKey2.GetValue("DisplayVersion");
 							// A missing or malformed DisplayVersion throws here, and the entry is
 							// then skipped without being queued for removal.
-							_can3DInstalledVersion = new Version(version);
-							string value2 = (string)registryKey2.GetValue("UninstallString");
-							uninstallStrings.Add(value2);
+							_can3DInstalledVersion = new Version((string)uninstallEntry.GetValue("DisplayVersion"));
+							uninstallStrings.Add((string)uninstallEntry.GetValue("UninstallString"));
 							continue;
 						}
 						catch
@@ -251,14 +249,12 @@ public partial class MainWindow : Window
 							continue;
 						}
 					}
-					if (text2 == "can2D")
+					if (displayName == "can2D")
 					{
 						try
 						{
-							string version2 = (string)registryKey2.GetValue("DisplayVersion");
-							_can3DInstalledVersion = new Version(version2);
-							string value4 = (string)registryKey2.GetValue("UninstallString");
-							uninstallStrings.Add(value4);
+							_can3DInstalledVersion = new Version((string)uninstallEntry.GetValue("DisplayVersion"));
+							uninstallStrings.Add((string)uninstallEntry.GetValue("UninstallString"));
 							continue;
 						}
 						catch
@@ -266,14 +262,12 @@ public partial class MainWindow : Window
 							continue;
 						}
 					}
-					if (text2 == "can3D Profi3")
+					if (displayName == "can3D Profi3")
 					{
 						try
 						{
-							string version3 = (string)registryKey2.GetValue("DisplayVersion");
-							_can3DInstalledVersion = new Version(version3);
-							string value6 = (string)registryKey2.GetValue("UninstallString");
-							uninstallStrings.Add(value6);
+							_can3DInstalledVersion = new Version((string)uninstallEntry.GetValue("DisplayVersion"));
+							uninstallStrings.Add((string)uninstallEntry.GetValue("UninstallString"));
 							continue;
 						}
 						catch
@@ -281,14 +275,12 @@ public partial class MainWindow : Window
 							continue;
 						}
 					}
-					if (text2 == "can3D Rack")
+					if (displayName == "can3D Rack")
 					{
 						try
 						{
-							string version4 = (string)registryKey2.GetValue("DisplayVersion");
-							_can3DInstalledVersion = new Version(version4);
-							string value8 = (string)registryKey2.GetValue("UninstallString");
-							uninstallStrings.Add(value8);
+							_can3DInstalledVersion = new Version((string)uninstallEntry.GetValue("DisplayVersion"));
+							uninstallStrings.Add((string)uninstallEntry.GetValue("UninstallString"));
 							continue;
 						}
 						catch
@@ -296,34 +288,32 @@ public partial class MainWindow : Window
 							continue;
 						}
 					}
-					if (text2 == "can3D Voraussetzungen")
+					if (displayName == "can3D Voraussetzungen")
 					{
 						vorraussetzungenInstalliert = true;
-						string text3 = (string)registryKey2.GetValue("DisplayVersion");
-						if (!string.IsNullOrEmpty(text3))
+						string displayVersion = (string)uninstallEntry.GetValue("DisplayVersion");
+						if (!string.IsNullOrEmpty(displayVersion))
 						{
-							_vorraussetzungenVersion = new Version(text3);
+							_vorraussetzungenVersion = new Version(displayVersion);
 						}
 					}
 					else
 					{
-						if (text2.StartsWith("can3D 201"))
+						if (displayName.StartsWith("can3D 201"))
 						{
 							try
 							{
-								string version5 = (string)registryKey2.GetValue("DisplayVersion");
-								_can3DInstalledVersion = new Version(version5);
-								bool flag = true;
+								_can3DInstalledVersion = new Version((string)uninstallEntry.GetValue("DisplayVersion"));
+								bool queueUninstall = true;
 								// A "can3D 201…" entry at or above the stick version is not
 								// queued, so an up-to-date install is left alone.
 								if (_can3DStickVersion != null && _can3DInstalledVersion != null && _can3DStickVersion <= _can3DInstalledVersion)
 								{
-									flag = false;
+									queueUninstall = false;
 								}
-								if (flag)
+								if (queueUninstall)
 								{
-									string value10 = (string)registryKey2.GetValue("UninstallString");
-									uninstallStrings.Add(value10);
+									uninstallStrings.Add((string)uninstallEntry.GetValue("UninstallString"));
 								}
 								continue;
 							}
@@ -332,7 +322,7 @@ public partial class MainWindow : Window
 								continue;
 							}
 						}
-						if (text2 == "PL-2303 USB-to-Serial")
+						if (displayName == "PL-2303 USB-to-Serial")
 						{
 							gpsInstalliert = true;
 						}
@@ -343,10 +333,10 @@ public partial class MainWindow : Window
 				}
 				finally
 				{
-					registryKey2.Close();
+					uninstallEntry.Close();
 				}
 			}
-			registryKey.Close();
+			uninstallKey.Close();
 		}
 		catch (Exception)
 		{
