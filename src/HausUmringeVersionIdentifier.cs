@@ -38,7 +38,7 @@ public class HausUmringeVersionIdentifier
     /// </summary>
     public HUVersion IdentifyVersionFromDir(string dir)
     {
-        HUVersion hUVersion = null;
+        HUVersion version = null;
         DirectoryInfo directoryInfo = new DirectoryInfo(dir);
         if (directoryInfo.Exists)
         {
@@ -46,10 +46,10 @@ public class HausUmringeVersionIdentifier
             FileInfo fiData = new FileInfo(Path.Combine(directoryInfo.FullName, HU_DATA_FILENAME));
             if (fiIndex.Exists && fiData.Exists)
             {
-                hUVersion = _huVersions.FirstOrDefault((HUVersion f) => f.HUDataLength == fiData.Length && f.HUIndexLength == fiIndex.Length);
+                version = _huVersions.FirstOrDefault(v => v.HUDataLength == fiData.Length && v.HUIndexLength == fiIndex.Length);
             }
         }
-        return hUVersion;
+        return version;
     }
 }
 public class HUVersion

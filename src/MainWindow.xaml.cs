@@ -536,61 +536,58 @@ public partial class MainWindow : Window
 
 	private void btnHausumringeInstallieren_Click(object sender, RoutedEventArgs e)
 	{
-		bool flag = false;
+		bool copyNeeded = false;
 		// Fixed target directory; CopyFileOrFolder copies the whole source folder into the drive
 		// root, so it ends up as C:\Hausumringe.
-		DirectoryInfo directoryInfo = new DirectoryInfo("C:\\Hausumringe");
-		if (!directoryInfo.Exists)
+		DirectoryInfo targetDirectory = new DirectoryInfo("C:\\Hausumringe");
+		if (!targetDirectory.Exists)
 		{
-			directoryInfo.Create();
-			flag = true;
+			targetDirectory.Create();
+			copyNeeded = true;
 		}
 		try
 		{
-			FileInfo[] files = HausumringePfad.GetFiles();
-			FileInfo[] files2 = directoryInfo.GetFiles();
-			bool flag2 = false;
-			FileInfo[] array = files;
-			foreach (FileInfo fileInfo in array)
+			FileInfo[] stickFiles = HausumringePfad.GetFiles();
+			FileInfo[] targetFiles = targetDirectory.GetFiles();
+			bool sizeDiffers = false;
+			foreach (FileInfo stickFile in stickFiles)
 			{
-				if (flag2)
+				if (sizeDiffers)
 				{
 					break;
 				}
-				FileInfo[] array2 = files2;
-				foreach (FileInfo fileInfo2 in array2)
+				foreach (FileInfo targetFile in targetFiles)
 				{
 					// Copying is needed when a file of the same name has a different size; an
 					// equal size moves on to the next source file.
-					if (fileInfo.Name == fileInfo2.Name)
+					if (stickFile.Name == targetFile.Name)
 					{
-						if (fileInfo.Length == fileInfo2.Length)
+						if (stickFile.Length == targetFile.Length)
 						{
 							break;
 						}
-						flag = true;
-						flag2 = true;
+						copyNeeded = true;
+						sizeDiffers = true;
 						break;
 					}
 				}
 				// A target with at most one file, or without a file of this name, is treated as
 				// incomplete and always refilled.
-				if (files2.Count() <= 1 || !files2.Any((FileInfo f) => f.Name == fileInfo.Name))
+				if (targetFiles.Count() <= 1 || !targetFiles.Any(f => f.Name == stickFile.Name))
 				{
-					flag = true;
+					copyNeeded = true;
 					break;
 				}
 			}
-			if (flag)
+			if (copyNeeded)
 			{
-				FileInfo[] files3 = directoryInfo.GetFiles();
-				foreach (FileInfo fileInfo3 in files3)
+				foreach (FileInfo oldFile in targetDirectory.GetFiles())
 				{
 					// Deletes only the top-level files in the target before the copy, then
 					// overwrites without asking.
-					fileInfo3.Delete();
+					oldFile.Delete();
 				}
-				CopyFileOrFolder(HausumringePfad.FullName, directoryInfo.Root.FullName, false);
+				CopyFileOrFolder(HausumringePfad.FullName, targetDirectory.Root.FullName, false);
 			}
 			else
 			{
@@ -607,21 +604,21 @@ public partial class MainWindow : Window
 
 	private bool CheckAktuelleHausumringeInstalliert()
 	{
-		bool result = false;
-		DirectoryInfo directoryInfo = new DirectoryInfo("C:\\Hausumringe");
-		if (!directoryInfo.Exists)
+		bool updateAvailable = false;
+		DirectoryInfo targetDirectory = new DirectoryInfo("C:\\Hausumringe");
+		if (!targetDirectory.Exists)
 		{
-			directoryInfo.Create();
-			result = true;
+			targetDirectory.Create();
+			updateAvailable = true;
 		}
 		try
 		{
-			HausUmringeVersionIdentifier hausUmringeVersionIdentifier = new HausUmringeVersionIdentifier();
-			HUVersion hUVersion = hausUmringeVersionIdentifier.IdentifyVersionFromDir(directoryInfo.FullName);
-			_usbVersionHausumringe = hausUmringeVersionIdentifier.IdentifyVersionFromDir(HausumringePfad.FullName);
-			if ((hUVersion != null && _usbVersionHausumringe != null && _usbVersionHausumringe.Date > hUVersion.Date) || (hUVersion == null && _usbVersionHausumringe != null))
+			HausUmringeVersionIdentifier identifier = new HausUmringeVersionIdentifier();
+			HUVersion installedVersion = identifier.IdentifyVersionFromDir(targetDirectory.FullName);
+			_usbVersionHausumringe = identifier.IdentifyVersionFromDir(HausumringePfad.FullName);
+			if ((installedVersion != null && _usbVersionHausumringe != null && _usbVersionHausumringe.Date > installedVersion.Date) || (installedVersion == null && _usbVersionHausumringe != null))
 			{
-				result = true;
+				updateAvailable = true;
 			}
 			tbHausumringe.Text = "Hausumringe";
 		}
@@ -630,7 +627,7 @@ public partial class MainWindow : Window
 		}
 		// Returns true when the local data is current, meaning the USB set is missing, unknown, or
 		// not newer; a newly created empty directory returns false.
-		return !result;
+		return !updateAvailable;
 	}
 
 	public static bool CopyFileOrFolder(string source, string dest, bool confirmOverwrites)
