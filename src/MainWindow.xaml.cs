@@ -365,9 +365,9 @@ public partial class MainWindow : Window
 		using Process process = new Process();
 		// Assumes an "msiexec.exe /I{…}" form: the text before the first slash is the program, and
 		// an install switch is turned into a remove switch.
-		string[] array = uninstallString.Split('/');
-		process.StartInfo.FileName = array[0];
-		process.StartInfo.Arguments = ("/" + array[1]).Replace("/I", "/X");
+		string[] parts = uninstallString.Split('/');
+		process.StartInfo.FileName = parts[0];
+		process.StartInfo.Arguments = ("/" + parts[1]).Replace("/I", "/X");
 		process.StartInfo.UseShellExecute = false;
 		process.Start();
 		process.WaitForExit();
@@ -485,7 +485,7 @@ public partial class MainWindow : Window
 	private void startcan3dVoraussetzungenInstall()
 	{
 		SetHitTestVisible(btnInstallierenVorraussetzung, isHitTestVisible: false);
-		string text = Path.Combine(GetExecutingDirectory(), "Setup Files\\can3DVoraussetzungen.exe");
+		string installerPath = Path.Combine(GetExecutingDirectory(), "Setup Files\\can3DVoraussetzungen.exe");
 		using Process process = new Process
 		{
 			StartInfo = new ProcessStartInfo
@@ -495,9 +495,7 @@ public partial class MainWindow : Window
 		};
 		// Runs the prerequisites installer through cmd with "start /wait" so this call blocks
 		// until the setup exits; each ping adds a short pause of about one second.
-		string text2 = "/Q /C \"start /b /wait \"\" \"{0}\" /S /v/qb && ping -n 2 127.0.0.1 && exit\" && ping -n 2 127.0.0.1 && exit";
-		text2 = string.Format(text2, text);
-		process.StartInfo.Arguments = text2;
+		process.StartInfo.Arguments = string.Format("/Q /C \"start /b /wait \"\" \"{0}\" /S /v/qb && ping -n 2 127.0.0.1 && exit\" && ping -n 2 127.0.0.1 && exit", installerPath);
 		process.StartInfo.WindowStyle = ProcessWindowStyle.Hidden;
 		process.Start();
 		// Blocks the UI thread until setup finishes; the hit-test toggles around it take effect
@@ -512,17 +510,15 @@ public partial class MainWindow : Window
 	{
 		SetHitTestVisible(btnInstallierenCan3D, isHitTestVisible: false);
 		using Process process = new Process();
-		string executingDirectory = GetExecutingDirectory();
-		process.StartInfo.FileName = Path.Combine(executingDirectory, "Setup Files\\can3DUpdate.exe");
+		process.StartInfo.FileName = Path.Combine(GetExecutingDirectory(), "Setup Files\\can3DUpdate.exe");
 		process.StartInfo.Arguments = "/Q /C /S /v/qb";
 		process.StartInfo.UseShellExecute = false;
 		process.StartInfo.WindowStyle = ProcessWindowStyle.Hidden;
 		process.Start();
 		process.WaitForExit();
-		string text = process.ExitCode.ToString();
 		SetHitTestVisible(btnInstallierenCan3D, isHitTestVisible: true);
 		// Only exit code 0 counts as success; any other code is shown as an error.
-		if (text == "0")
+		if (process.ExitCode == 0)
 		{
 			MessageBox.Show("can3D Installation erfolgreich!");
 		}
